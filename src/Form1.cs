@@ -7,6 +7,8 @@ using System.Windows.Forms;
 using System.Management;
 using System.IO;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Text;
 
 using Microsoft.VisualC;
 
@@ -91,6 +93,141 @@ namespace draroLor
         Int32	m_sendingFileSize;			//record file size for info
 
         Int32   m_forced_reset;
+
+        XR21B142x_HIDUART_HANDLE m_hidUartHandle;   // 0 while no port is open
+        IntPtr  m_deviceNotificationHandle;
+
+        #region #_XR21B142x_library_#
+        private const XR21B142x_STATUS XR21B142x_SUCCESS = 0;
+        // What XR21B142x_GetString gives, in a buffer of XR21B142x_MAX_STRING_LEN characters.
+        private const DWORD XR21B142x_GET_SERIAL_STR = 0;
+        private const DWORD XR21B142x_GET_PRODUCT_STR = 1;
+        private const DWORD XR21B142x_GET_MANUFACTURER_STR = 2;
+        private const DWORD XR21B142x_GET_PATH_STR = 3;
+        private const Int32 XR21B142x_MAX_STRING_LEN = 256;
+
+        [DllImport("XR21B142x.dll")]
+        private static extern XR21B142x_STATUS XR21B142x_GetLibraryVersion(out BYTE major, out BYTE minor);
+        /// <summary>
+        /// Enumerates the bridges of vid. The device numbers that the other calls take index this list.
+        /// </summary>
+        [DllImport("XR21B142x.dll")]
+        private static extern XR21B142x_STATUS XR21B142x_GetNumDevices(u16 vid, out DWORD numDevices);
+        [DllImport("XR21B142x.dll")]
+        private static extern XR21B142x_STATUS XR21B142x_GetString(DWORD deviceNum, StringBuilder deviceString, DWORD options);
+        [DllImport("XR21B142x.dll")]
+        private static extern XR21B142x_STATUS XR21B142x_GetAttributes(DWORD deviceNum, out u16 vid, out u16 pid);
+        [DllImport("XR21B142x.dll")]
+        private static extern XR21B142x_STATUS XR21B142x_CloseUart(XR21B142x_HIDUART_HANDLE handle);
+        /// <summary>
+        /// Makes a pending read or write on the handle return early.
+        /// </summary>
+        [DllImport("XR21B142x.dll")]
+        private static extern XR21B142x_STATUS XR21B142x_CancelIo(XR21B142x_HIDUART_HANDLE handle);
+        #endregion
+
+        #region #_device_notify_#
+        private const Int32 DBT_DEVTYP_DEVICEINTERFACE = 5;
+        private const UInt32 DEVICE_NOTIFY_WINDOW_HANDLE = 0;
+        private static readonly Guid HID_CLASS_GUID = new Guid("4D1E55B2-F16F-11CF-88CB-001111000030");
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct DEV_BROADCAST_DEVICEINTERFACE
+        {
+            public Int32 dbcc_size;
+            public Int32 dbcc_devicetype;
+            public Int32 dbcc_reserved;
+            public Guid  dbcc_classguid;
+            public Int16 dbcc_name;
+        }
+
+        [DllImport("user32.dll")]
+        private static extern IntPtr RegisterDeviceNotification(IntPtr recipient, ref DEV_BROADCAST_DEVICEINTERFACE notificationFilter, UInt32 flags);
+        [DllImport("user32.dll")]
+        private static extern Boolean UnregisterDeviceNotification(IntPtr handle);
+        #endregion
+
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.Run(new Form1());
+        }
+
+        /// <summary>
+        /// Allocates the native buffer pools that ReleaseResources frees, chooses the default port
+        /// settings, registers the window for HID device-change messages and lists the bridges.
+        /// </summary>
+        unsafe public Form1()
+        {
+            BYTE major, minor;
+            DEV_BROADCAST_DEVICEINTERFACE filter = new DEV_BROADCAST_DEVICEINTERFACE();
+
+            InitializeComponent();
+
+            #region #_buffer_pool_#
+            m_RcvBuf_Pool = (SByte*)Marshal.AllocHGlobal(DEF_RCV_BUF_POOL_SIZE);
+            m_XmtBuf_Pool = (SByte*)Marshal.AllocHGlobal(DEF_XMT_BUF_POOL_SIZE);
+            m_DisplayBuf_Pool = (SByte*)Marshal.AllocHGlobal(Math.Max(DEF_RCV_BUF_POOL_SIZE, DEF_XMT_BUF_POOL_SIZE));
+            m_NeedVerify_XmtBuf = (SByte*)Marshal.AllocHGlobal(DEF_XMT_BUF_POOL_SIZE);
+            m_NeedVerify_RcvBuf = (SByte*)Marshal.AllocHGlobal(DEF_RCV_BUF_POOL_SIZE);
+            #endregion
+
+            // The two pool events guard the pools, so they start free. The verify events start as
+            // Start_AutoDataSend sets them.
+            m_XmtBufferEvent = new AutoResetEvent(true);
+            m_RcvBufferEvent = new AutoResetEvent(true);
+            m_Verified_XmtEvent = new ManualResetEvent(true);
+            m_Verified_RcvEvent = new ManualResetEvent(false);
+
+            buadRate_comboBox.SelectedIndex = 8;        // 115200
+            dataBits_comboBox.SelectedIndex = 3;        // 8
+            parity_comboBox.SelectedIndex = 0;          // None
+            stopBits_comboBox.SelectedIndex = 0;        // 1
+            flowControl_comboBox.SelectedIndex = 0;     // None
+
+            XR21B142x_GetLibraryVersion(out major, out minor);
+            dllVersion_label.Text = String.Format("DLL Version: {0}.{1}", major, minor);
+
+            filter.dbcc_size = Marshal.SizeOf(filter);
+            filter.dbcc_devicetype = DBT_DEVTYP_DEVICEINTERFACE;
+            filter.dbcc_classguid = HID_CLASS_GUID;
+            m_deviceNotificationHandle = RegisterDeviceNotification(Handle, ref filter, DEVICE_NOTIFY_WINDOW_HANDLE);
+
+            m_defaultVid = 0x1234;
+            ReEnumUsbUartDevice();
+            display_timer.Start();
+        }
+
+        /// <summary>
+        /// Copies len bytes from src to dst, which must not overlap.
+        /// </summary>
+        unsafe private static void memcpy(SByte* dst, SByte* src, UInt32 len)
+        {
+            Buffer.MemoryCopy(src, dst, len, len);
+        }
+
+        /// <summary>
+        /// Frees a buffer pool that the constructor allocated.
+        /// </summary>
+        unsafe private static void delete(SByte* pBuf)
+        {
+            Marshal.FreeHGlobal((IntPtr)pBuf);
+        }
+
+        private static void Sleep(Int32 milliSec)
+        {
+            Thread.Sleep(milliSec);
+        }
+
+        /// <summary>
+        /// Milliseconds since the system started. It wraps like an UInt32, so the difference of two
+        /// readings stays right across the wrap.
+        /// </summary>
+        private static UInt32 GetTickCount()
+        {
+            return (UInt32)Environment.TickCount;
+        }
 
         /// <summary>
         /// Called from Dispose. It disconnects before freeing the native buffer pools, so no worker
@@ -429,6 +566,47 @@ namespace draroLor
                 UnregisterDeviceNotification(m_deviceNotificationHandle);
                 m_deviceNotificationHandle = IntPtr.Zero;
             }
+        }
+
+        /// <summary>
+        /// Lists the bridges of m_defaultVid by serial number and selects the first.
+        /// </summary>
+        private void ReEnumUsbUartDevice()
+        {
+            DWORD numDevices = 0;
+            StringBuilder deviceString = new StringBuilder(XR21B142x_MAX_STRING_LEN);
+
+            seialNoString_comboBox.Items.Clear();
+            XR21B142x_GetNumDevices(m_defaultVid, out numDevices);
+            for (DWORD i = 0; i < numDevices; i++) {
+                XR21B142x_GetString(i, deviceString, XR21B142x_GET_SERIAL_STR);
+                seialNoString_comboBox.Items.Add(deviceString.ToString());
+            }
+            if (numDevices > 0) {
+                seialNoString_comboBox.SelectedIndex = 0;
+            }
+            openDevice_button.Enabled = seialNoString_comboBox.Enabled = portSetting_groupBox.Enabled = (numDevices > 0);
+        }
+
+        /// <summary>
+        /// Shows the selected bridge's product name, manufacturer, VID and PID.
+        /// </summary>
+        void seialNoString_comboBox_SelectedIndexChanged(Object sender, EventArgs e)
+        {
+            DWORD deviceNum = (DWORD)seialNoString_comboBox.SelectedIndex;
+            StringBuilder deviceString = new StringBuilder(XR21B142x_MAX_STRING_LEN);
+            u16 vid, pid;
+
+            if (seialNoString_comboBox.SelectedIndex < 0) {
+                return;
+            }
+            XR21B142x_GetString(deviceNum, deviceString, XR21B142x_GET_PRODUCT_STR);
+            serialNumberString_label.Text = deviceString.ToString();
+            XR21B142x_GetString(deviceNum, deviceString, XR21B142x_GET_MANUFACTURER_STR);
+            manufactureString_label.Text = deviceString.ToString();
+            XR21B142x_GetAttributes(deviceNum, out vid, out pid);
+            vidString_label.Text = vid.ToString("X4");
+            pidString_label.Text = pid.ToString("X4");
         }
 
 		// forwarding Win32 WM_DEVICECHANGE messages
@@ -2137,6 +2315,34 @@ namespace draroLor
                     e.Handled = true;
                 }
             }
+        }
+
+        private void ConnectUart()
+        {
+        }
+
+        private void TransferThread_func(Object param)
+        {
+        }
+
+        void transmitData_textBox_TextChanged(Object sender, EventArgs e)
+        {
+        }
+
+        void display_timer_Tick(Object sender, EventArgs e)
+        {
+        }
+
+        void sendFeatureReport_button_Click(Object sender, EventArgs e)
+        {
+        }
+
+        void writeRegMem_button_Click(Object sender, EventArgs e)
+        {
+        }
+
+        void readRegMem_button_Click(Object sender, EventArgs e)
+        {
         }
 
         /// <summary>

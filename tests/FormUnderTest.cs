@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using draroLor;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Form1Tests
+{
+    /// <summary>
+    /// Starts the main window against a device file that the test writes, and drives it through
+    /// its controls as a user would.
+    /// </summary>
+    sealed class FormUnderTest : IDisposable
+    {
+        public readonly Form1 Form;
+        public readonly string Dir;
+        readonly string m_deviceFile;
+
+        public FormUnderTest(params string[] devices)
+        {
+            Dir = Path.Combine(Path.GetTempPath(), "hiduart-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Dir);
+            m_deviceFile = Path.Combine(Dir, "devices.txt");
+            WriteDevices(devices);
+            Environment.SetEnvironmentVariable("XR21B142X_DEVICES", m_deviceFile);
+            Form = new Form1();
+            Form.Show();
+            Application.DoEvents();
+        }
+
+        /// <summary>A device line of the stand-in library: VID 1234, far end "loop" or a path.</summary>
+        public static string Device(string serial, string farEnd = "loop", string vid = "1234")
+        {
+            return $"path-{serial}|{serial}|Product {serial}|Maker {serial}|{vid}|14{serial.Length}0|1420|2|{farEnd}";
+        }
+
+        public void WriteDevices(params string[] lines)
+        {
+            File.WriteAllLines(m_deviceFile, lines);
+        }
+
+        public T Get<T>(string name) where T : Control
+        {
+            return (T)Form.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>Passes a WM_DEVICECHANGE with the event code to the form's WndProc.</summary>
+        public void DeviceChange(int eventCode)
+        {
+            object[] args = { Message.Create(Form.Handle, 0x0219, (IntPtr)eventCode, IntPtr.Zero) };
+            typeof(Form1).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Form, args);
+        }
+
+        /// <summary>Runs the window's messages until condition holds; fails after the time.</summary>
+        public void WaitFor(Func<bool> condition, int milliSec = 10000)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(milliSec);
+            while (!condition()) {
+                Assert.True(DateTime.Now < end, "timed out waiting");
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        public void Dispose()
+        {
+            // Closing a window that was shown without a dialog also disposes it.
+            Form.Close();
+            Directory.Delete(Dir, true);
+        }
+    }
+}

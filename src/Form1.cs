@@ -96,6 +96,8 @@ namespace draroLor
 
         XR21B142x_HIDUART_HANDLE m_hidUartHandle;   // 0 while no port is open
         IntPtr  m_deviceNotificationHandle;
+        UInt32  m_BpsRate_startTime;    // when the speed counts last restarted
+        private const Int32 RCV_BLOCK_SIZE = 4096;
 
         #region #_XR21B142x_library_#
         private const XR21B142x_STATUS XR21B142x_SUCCESS = 0;
@@ -118,7 +120,27 @@ namespace draroLor
         [DllImport("XR21B142x.dll")]
         private static extern XR21B142x_STATUS XR21B142x_GetAttributes(DWORD deviceNum, out u16 vid, out u16 pid);
         [DllImport("XR21B142x.dll")]
+        private static extern XR21B142x_STATUS XR21B142x_OpenUart(String devicePath, out XR21B142x_HIDUART_HANDLE handle);
+        [DllImport("XR21B142x.dll")]
         private static extern XR21B142x_STATUS XR21B142x_CloseUart(XR21B142x_HIDUART_HANDLE handle);
+        /// <summary>
+        /// parity: 0 none, 1 odd, 2 even, 3 mark, 4 space; stopBits: 0 one, 1 two (1.5 with 5 data
+        /// bits); flowControl: 0 none, 1 hardware. These are the indexes of the Port Settings lists.
+        /// </summary>
+        [DllImport("XR21B142x.dll")]
+        private static extern XR21B142x_STATUS XR21B142x_SetUartConfig(XR21B142x_HIDUART_HANDLE handle, DWORD baudRate, BYTE dataBits, BYTE parity, BYTE stopBits, BYTE flowControl);
+        [DllImport("XR21B142x.dll")]
+        private static extern XR21B142x_STATUS XR21B142x_GetSiliconId(XR21B142x_HIDUART_HANDLE handle, out u16 siliconId, out u8 siliconRev);
+        /// <summary>
+        /// Waits for data and reads what has come, up to bytesToRead.
+        /// </summary>
+        [DllImport("XR21B142x.dll")]
+        unsafe private static extern XR21B142x_STATUS XR21B142x_Read(XR21B142x_HIDUART_HANDLE handle, SByte* buffer, DWORD bytesToRead, out DWORD bytesRead);
+        /// <summary>
+        /// Returns once the bytes are on the wire.
+        /// </summary>
+        [DllImport("XR21B142x.dll")]
+        unsafe private static extern XR21B142x_STATUS XR21B142x_Write(XR21B142x_HIDUART_HANDLE handle, SByte* buffer, DWORD bytesToWrite, out DWORD bytesWritten);
         /// <summary>
         /// Makes a pending read or write on the handle return early.
         /// </summary>
@@ -569,23 +591,34 @@ namespace draroLor
         }
 
         /// <summary>
-        /// Lists the bridges of m_defaultVid by serial number and selects the first.
+        /// Lists the bridges of m_defaultVid by serial number and selects the connected one, or
+        /// the first. When the connected bridge is no longer listed, it disconnects.
         /// </summary>
         private void ReEnumUsbUartDevice()
         {
             DWORD numDevices = 0;
+            Int32 connectedIndex = -1;
             StringBuilder deviceString = new StringBuilder(XR21B142x_MAX_STRING_LEN);
 
             seialNoString_comboBox.Items.Clear();
             XR21B142x_GetNumDevices(m_defaultVid, out numDevices);
             for (DWORD i = 0; i < numDevices; i++) {
+                XR21B142x_GetString(i, deviceString, XR21B142x_GET_PATH_STR);
+                if (deviceString.ToString() == m_current_devicePath) {
+                    connectedIndex = (Int32)i;
+                }
                 XR21B142x_GetString(i, deviceString, XR21B142x_GET_SERIAL_STR);
                 seialNoString_comboBox.Items.Add(deviceString.ToString());
             }
             if (numDevices > 0) {
-                seialNoString_comboBox.SelectedIndex = 0;
+                seialNoString_comboBox.SelectedIndex = Math.Max(connectedIndex, 0);
             }
-            openDevice_button.Enabled = seialNoString_comboBox.Enabled = portSetting_groupBox.Enabled = (numDevices > 0);
+            if (m_isDeviceConnected == false) {
+                openDevice_button.Enabled = seialNoString_comboBox.Enabled = portSetting_groupBox.Enabled = (numDevices > 0);
+            }
+            else if (connectedIndex < 0) {
+                DisconnectUart();
+            }
         }
 
         /// <summary>
@@ -2317,20 +2350,144 @@ namespace draroLor
             }
         }
 
+        /// <summary>
+        /// Opens the selected bridge with the Port Settings. A bridge that fails to open, or a baud
+        /// rate that the port does not take, is refused with a message and the port stays closed.
+        /// Then it starts the receive thread and enables what DisconnectUart disables, as the
+        /// current mode allows.
+        /// </summary>
         private void ConnectUart()
         {
+            DWORD baudRate;
+            u16 siliconId;
+            u8 siliconRev;
+            StringBuilder devicePath = new StringBuilder(XR21B142x_MAX_STRING_LEN);
+
+            XR21B142x_GetString((DWORD)seialNoString_comboBox.SelectedIndex, devicePath, XR21B142x_GET_PATH_STR);
+            if (XR21B142x_OpenUart(devicePath.ToString(), out m_hidUartHandle) != XR21B142x_SUCCESS) {
+                m_hidUartHandle = 0;
+                MessageBox.Show("Fail to open device!", "Connect");
+                return;
+            }
+            // Text that is not a number leaves 0, which the port refuses like any rate it does not take.
+            UInt32.TryParse(buadRate_comboBox.Text, out baudRate);
+            if (XR21B142x_SetUartConfig(m_hidUartHandle, baudRate, (BYTE)(dataBits_comboBox.SelectedIndex + 5), (BYTE)parity_comboBox.SelectedIndex, (BYTE)stopBits_comboBox.SelectedIndex, (BYTE)flowControl_comboBox.SelectedIndex) != XR21B142x_SUCCESS) {
+                XR21B142x_CloseUart(m_hidUartHandle);
+                m_hidUartHandle = 0;
+                MessageBox.Show("Baud rate \"" + buadRate_comboBox.Text + "\" is not supported!", "Connect");
+                return;
+            }
+            XR21B142x_GetSiliconId(m_hidUartHandle, out siliconId, out siliconRev);
+            siliconIdString_label.Text = siliconId.ToString("X");
+            siliconRevString_label.Text = siliconRev.ToString();
+
+            m_current_devicePath = devicePath.ToString();
+            m_isDeviceConnected = true;
+            m_receiveThr = new Thread(new ThreadStart(ReceiveThread_func));
+            m_receiveThr.IsBackground = true;
+            m_receiveThr.Start();
+
+            openDevice_button.Text = "Disconnect";
+            seialNoString_comboBox.Enabled = false;
+            portSetting_groupBox.Enabled = false;
+            transmitData_textBox.Enabled = true;
+            receiveData_textBox.Enabled = true;
+            autoData_radioButton.Enabled = true;
+            userData_radioButton.Enabled = true;
+            // Echo and verify are off after DisconnectUart, so only the data mode matters here.
+            autoData_groupBox.Enabled = sendAutoData_button.Enabled = verify_groupBox.Enabled = autoData_radioButton.Checked;
+            capture_groupBox.Enabled = true;
+            hidCtrl_groupBox.Enabled = true;
+            writeRegMem_groupBox.Enabled = true;
+            readRegMem_groupBox.Enabled = true;
+            siliconIdLabel_label.Visible = true;
+            siliconIdString_label.Visible = true;
+            siliconRevLabel_label.Visible = true;
+            siliconRevString_label.Visible = true;
+        }
+
+        /// <summary>
+        /// While connected, reads the port into the receive pool, counts the bytes for the speed and
+        /// writes them to the capture file while Capture is checked. A read that CancelIo ends is
+        /// simply made again.
+        /// </summary>
+        unsafe private void ReceiveThread_func()
+        {
+            byte[] rcvBuf = new byte[RCV_BLOCK_SIZE];
+            DWORD bytesRead;
+
+            fixed (byte* pRcvBuf = rcvBuf) {
+                SByte* pBuf = (SByte*)pRcvBuf;
+                while (m_isDeviceConnected) {
+                    if (XR21B142x_Read(m_hidUartHandle, pBuf, RCV_BLOCK_SIZE, out bytesRead) != XR21B142x_SUCCESS) {
+                        continue;
+                    }
+                    m_RcvBufferEvent.WaitOne();
+                    addDataToRcvBufferPool(pBuf, (Int32)bytesRead);
+                    m_RcvBufferEvent.Set();
+                    Interlocked.Add(ref m_RcvBuf_BpsRate, (Int32)bytesRead);
+
+                    if (capture_checkBox.Checked && m_saveBinaryWriter != null) {
+                        m_saveBinaryWriter.Write(rcvBuf, 0, (Int32)bytesRead);
+                    }
+                }
+            }
         }
 
         private void TransferThread_func(Object param)
         {
         }
 
-        void transmitData_textBox_TextChanged(Object sender, EventArgs e)
+        /// <summary>
+        /// In user-data mode, sends what was typed since m_charBeginIdx_transmitData, which the
+        /// KeyDown handler sets. The display timer fills the box only in auto-data mode.
+        /// </summary>
+        unsafe void transmitData_textBox_TextChanged(Object sender, EventArgs e)
         {
+            Int32 len = transmitData_textBox.SelectionStart - m_charBeginIdx_transmitData;
+            DWORD bytesWritten;
+
+            if (userData_radioButton.Checked == false || len <= 0) {
+                return;
+            }
+            byte[] xmtBuf = Encoding.Default.GetBytes(transmitData_textBox.Text.Substring(m_charBeginIdx_transmitData, len));
+            fixed (byte* pXmtBuf = xmtBuf) {
+                XR21B142x_Write(m_hidUartHandle, (SByte*)pXmtBuf, (DWORD)xmtBuf.Length, out bytesWritten);
+            }
+            Interlocked.Add(ref m_XmtBuf_BpsRate, (Int32)bytesWritten);
         }
 
-        void display_timer_Tick(Object sender, EventArgs e)
+        /// <summary>
+        /// Every 50 ms, moves what was received to the RX box and, in auto-data mode, what was sent
+        /// to the TX box. Once a second it shows the speed since the last time and restarts the counts.
+        /// </summary>
+        unsafe void display_timer_Tick(Object sender, EventArgs e)
         {
+            Int32 len;
+            UInt32 now = GetTickCount();
+            UInt32 elapsed = now - m_BpsRate_startTime;
+
+            m_RcvBufferEvent.WaitOne();
+            len = getDataFromRcvBufferPool(m_DisplayBuf_Pool, DEF_RCV_BUF_POOL_SIZE);
+            m_RcvBufferEvent.Set();
+            if (len > 0) {
+                receiveData_textBox.AppendText(new String(m_DisplayBuf_Pool, 0, len));
+            }
+            if (autoData_radioButton.Checked == true) {
+                m_XmtBufferEvent.WaitOne();
+                len = getDataFromXmtBufferPool(m_DisplayBuf_Pool, DEF_XMT_BUF_POOL_SIZE);
+                m_XmtBufferEvent.Set();
+                if (len > 0) {
+                    transmitData_textBox.AppendText(new String(m_DisplayBuf_Pool, 0, len));
+                }
+            }
+
+            if (elapsed >= 1000) {
+                Int64 xmtBytes = Interlocked.Exchange(ref m_XmtBuf_BpsRate, 0);
+                Int64 rcvBytes = Interlocked.Exchange(ref m_RcvBuf_BpsRate, 0);
+                calculateBuadRate_label.Text = String.Format("Estimated speed:  TX:  {0} bps,  RX:  {1} bps", xmtBytes * 8000 / elapsed, rcvBytes * 8000 / elapsed);
+                m_BpsRate_startTime = now;
+            }
         }
 
         void sendFeatureReport_button_Click(Object sender, EventArgs e)

@@ -56,6 +56,51 @@ namespace Form1Tests
             typeof(Form1).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Form, args);
         }
 
+        /// <summary>Types text into the TX box a key at a time, each with its KeyDown.</summary>
+        public void Type(string text)
+        {
+            TextBox box = Get<TextBox>("transmitData_textBox");
+            MethodInfo onKeyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance);
+            foreach (char key in text) {
+                onKeyDown.Invoke(box, new object[] { new KeyEventArgs(Keys.None) });
+                box.AppendText(key.ToString());
+            }
+        }
+
+        /// <summary>Selects the bridge and clicks Connect.</summary>
+        public void Connect(int index)
+        {
+            Get<ComboBox>("seialNoString_comboBox").SelectedIndex = index;
+            Get<Button>("openDevice_button").PerformClick();
+            Assert.Equal("Disconnect", Get<Button>("openDevice_button").Text);
+        }
+
+        /// <summary>
+        /// Runs action, answering the dialog it opens: a file dialog gets fileName and its Save or
+        /// Open button, a message box its OK. Returns the dialog's caption.
+        /// </summary>
+        public string AnswerDialog(Action action, string fileName = null)
+        {
+            string caption = null;
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (sender, e) => {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != Form && f.Visible);
+                if (dialog == null) {
+                    return;
+                }
+                timer.Stop();
+                caption = dialog.Text;
+                if (fileName != null) {
+                    dialog.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
+                }
+                dialog.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open" || b.Text == "OK").PerformClick();
+            };
+            timer.Start();
+            action();
+            timer.Dispose();
+            return caption;
+        }
+
         /// <summary>Runs the window's messages until condition holds; fails after the time.</summary>
         public void WaitFor(Func<bool> condition, int milliSec = 10000)
         {

@@ -98,6 +98,10 @@ namespace draroLor
         IntPtr  m_deviceNotificationHandle;
         UInt32  m_BpsRate_startTime;    // when the speed counts last restarted
         private const Int32 RCV_BLOCK_SIZE = 4096;
+        private const Int32 XMT_BLOCK_SIZE = 1024;
+        private const UInt32 VERIFY_TIMEOUT = 3000;     // ms for a block sent to come back
+        private const Int32 DISPLAY_BLOCK_SIZE = 512;
+        private const UInt32 DISPLAY_TIME = 25;         // ms a display tick may spend on the boxes
 
         #region #_XR21B142x_library_#
         private const XR21B142x_STATUS XR21B142x_SUCCESS = 0;
@@ -2407,14 +2411,14 @@ namespace draroLor
         }
 
         /// <summary>
-        /// While connected, reads the port into the receive pool, counts the bytes for the speed and
-        /// writes them to the capture file while Capture is checked. A read that CancelIo ends is
-        /// simply made again.
+        /// While connected, reads the port into the receive pool, counts the bytes for the speed,
+        /// writes them to the capture file while Capture is checked, sends them back in echo mode
+        /// and gathers them for verification. A read that CancelIo ends is simply made again.
         /// </summary>
         unsafe private void ReceiveThread_func()
         {
             byte[] rcvBuf = new byte[RCV_BLOCK_SIZE];
-            DWORD bytesRead;
+            DWORD bytesRead, bytesWritten;
 
             fixed (byte* pRcvBuf = rcvBuf) {
                 SByte* pBuf = (SByte*)pRcvBuf;
@@ -2430,12 +2434,123 @@ namespace draroLor
                     if (capture_checkBox.Checked && m_saveBinaryWriter != null) {
                         m_saveBinaryWriter.Write(rcvBuf, 0, (Int32)bytesRead);
                     }
+                    if (m_isInEchobackMode) {
+                        XR21B142x_Write(m_hidUartHandle, pBuf, bytesRead, out bytesWritten);
+                        Interlocked.Add(ref m_XmtBuf_BpsRate, (Int32)bytesWritten);
+                    }
+
+                    // Gathers the bytes of the block being verified. Once all have come back they
+                    // are compared, and only a block that came back the same lets the next one go.
+                    if (m_isVerifyDataEnabled && m_Verified_RcvEvent.WaitOne(0)) {
+                        Int32 len = Math.Min((Int32)bytesRead, m_NeedVerify_XmtBuf_Len - m_NeedVerify_RcvBuf_Len);
+                        memcpy(m_NeedVerify_RcvBuf + m_NeedVerify_RcvBuf_Len, pBuf, (UInt32)len);
+                        m_NeedVerify_RcvBuf_Len += len;
+                        if (m_NeedVerify_RcvBuf_Len == m_NeedVerify_XmtBuf_Len) {
+                            m_Verified_RcvEvent.Reset();
+                            if (getVerifyErrorOffset() < 0) {
+                                m_Verified_XmtEvent.Set();
+                            }
+                            else {
+                                m_isVerifiedFoundError = true;
+                            }
+                        }
+                    }
                 }
             }
         }
 
-        private void TransferThread_func(Object param)
+        /// <summary>
+        /// Writes blocks while m_isAutoTransmitting, by m_sendAutoDataMode: a repeating pattern,
+        /// 'U's, or the file m_autoDataFileName until its end, which sets m_isFileSendingComplete.
+        /// With verification, each block is kept in m_NeedVerify_XmtBuf for the receive thread to
+        /// compare, and waits until the block before came back the same.
+        /// </summary>
+        unsafe private void TransferThread_func(Object param)
         {
+            byte[] xmtBuf = new byte[XMT_BLOCK_SIZE];
+            Int32 len = XMT_BLOCK_SIZE;
+            DWORD bytesWritten;
+            FileStream fileStream = null;
+
+            for (Int32 i = 0; i < XMT_BLOCK_SIZE; i++) {
+                // The pattern's 64 characters, ' ' to '_', go evenly into a block.
+                xmtBuf[i] = (m_sendAutoDataMode == 1) ? (byte)'U' : (byte)(0x20 + i % 0x40);
+            }
+            if (m_sendAutoDataMode == 2) {
+                fileStream = new FileStream(m_autoDataFileName, FileMode.Open, FileAccess.Read, FileShare.Read);
+                m_sendingFileSize = (Int32)fileStream.Length;
+                m_sendingFileProgress = 0;
+            }
+
+            fixed (byte* pXmtBuf = xmtBuf) {
+                SByte* pBuf = (SByte*)pXmtBuf;
+                while (m_isAutoTransmitting) {
+                    if (fileStream != null) {
+                        len = fileStream.Read(xmtBuf, 0, XMT_BLOCK_SIZE);
+                        if (len == 0) {
+                            break;
+                        }
+                    }
+                    if (m_isVerifyDataEnabled) {
+                        if (waitLastBlockVerified() == false) {
+                            break;
+                        }
+                        m_Verified_XmtEvent.Reset();
+                        memcpy(m_NeedVerify_XmtBuf, pBuf, (UInt32)len);
+                        m_NeedVerify_XmtBuf_Len = len;
+                        m_NeedVerify_RcvBuf_Len = 0;
+                        m_Verified_RcvEvent.Set();
+                    }
+                    XR21B142x_Write(m_hidUartHandle, pBuf, (DWORD)len, out bytesWritten);
+                    m_XmtVerifyData_startTime = GetTickCount();
+
+                    m_XmtBufferEvent.WaitOne();
+                    addDataToXmtBufferPool(pBuf, (Int32)bytesWritten);
+                    m_XmtBufferEvent.Set();
+                    Interlocked.Add(ref m_XmtBuf_BpsRate, (Int32)bytesWritten);
+                    if (fileStream != null) {
+                        m_sendingFileProgress = (Int32)(fileStream.Position * 100 / m_sendingFileSize);
+                    }
+                }
+            }
+
+            if (fileStream != null) {
+                fileStream.Close();
+                // The file is complete once its end was read and its last block verified.
+                m_isFileSendingComplete = (len == 0) && (m_isVerifyDataEnabled == false || waitLastBlockVerified());
+            }
+        }
+
+        /// <summary>
+        /// Waits until the receive thread found the last block sent come back the same. A
+        /// difference, or nothing back within VERIFY_TIMEOUT of m_XmtVerifyData_startTime,
+        /// returns false, and the UI thread stops the send.
+        /// </summary>
+        private bool waitLastBlockVerified()
+        {
+            while (m_Verified_XmtEvent.WaitOne(10) == false) {
+                if (m_isVerifiedFoundError) {
+                    return false;
+                }
+                if (GetTickCount() - m_XmtVerifyData_startTime > VERIFY_TIMEOUT) {
+                    m_isVerifiedTimeoutError = true;
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// The offset of the first byte of the block being verified that came back different, or -1.
+        /// </summary>
+        unsafe private Int32 getVerifyErrorOffset()
+        {
+            for (Int32 i = 0; i < m_NeedVerify_XmtBuf_Len; i++) {
+                if (m_NeedVerify_XmtBuf[i] != m_NeedVerify_RcvBuf[i]) {
+                    return i;
+                }
+            }
+            return -1;
         }
 
         /// <summary>
@@ -2459,26 +2574,54 @@ namespace draroLor
 
         /// <summary>
         /// Every 50 ms, moves what was received to the RX box and, in auto-data mode, what was sent
-        /// to the TX box. Once a second it shows the speed since the last time and restarts the counts.
+        /// to the TX box, and follows the auto send. Once a second it shows the speed since the
+        /// last time and restarts the counts.
         /// </summary>
         unsafe void display_timer_Tick(Object sender, EventArgs e)
         {
-            Int32 len;
+            Int32 len, xmtLen;
             UInt32 now = GetTickCount();
             UInt32 elapsed = now - m_BpsRate_startTime;
 
-            m_RcvBufferEvent.WaitOne();
-            len = getDataFromRcvBufferPool(m_DisplayBuf_Pool, DEF_RCV_BUF_POOL_SIZE);
-            m_RcvBufferEvent.Set();
-            if (len > 0) {
-                receiveData_textBox.AppendText(new String(m_DisplayBuf_Pool, 0, len));
-            }
-            if (autoData_radioButton.Checked == true) {
-                m_XmtBufferEvent.WaitOne();
-                len = getDataFromXmtBufferPool(m_DisplayBuf_Pool, DEF_XMT_BUF_POOL_SIZE);
-                m_XmtBufferEvent.Set();
+            // Small blocks, for no longer than DISPLAY_TIME, so a slow text box keeps the window
+            // answering; what it cannot show yet waits in the pools.
+            do {
+                m_RcvBufferEvent.WaitOne();
+                len = getDataFromRcvBufferPool(m_DisplayBuf_Pool, DISPLAY_BLOCK_SIZE);
+                m_RcvBufferEvent.Set();
                 if (len > 0) {
-                    transmitData_textBox.AppendText(new String(m_DisplayBuf_Pool, 0, len));
+                    receiveData_textBox.AppendText(new String(m_DisplayBuf_Pool, 0, len));
+                }
+                xmtLen = 0;
+                if (autoData_radioButton.Checked == true) {
+                    m_XmtBufferEvent.WaitOne();
+                    xmtLen = getDataFromXmtBufferPool(m_DisplayBuf_Pool, DISPLAY_BLOCK_SIZE);
+                    m_XmtBufferEvent.Set();
+                    if (xmtLen > 0) {
+                        transmitData_textBox.AppendText(new String(m_DisplayBuf_Pool, 0, xmtLen));
+                    }
+                }
+            } while ((len > 0 || xmtLen > 0) && GetTickCount() - now < DISPLAY_TIME);
+
+            // The send stops on a verify error, written in the Error Log, and at the end of a file.
+            if (m_isAutoTransmitting == true) {
+                if (m_sendAutoDataMode == 2) {
+                    fileProgress_progressBar.Visible = true;
+                    fileProgress_progressBar.Value = m_sendingFileProgress;
+                }
+                if (m_isVerifiedFoundError == true) {
+                    Stop_AutoDataSend();
+                    len = getVerifyErrorOffset();
+                    errorLog_richTextBox.AppendText(String.Format("Verify data error at offset {0} of the block: sent 0x{1:X2}, received 0x{2:X2}\n", len, (BYTE)m_NeedVerify_XmtBuf[len], (BYTE)m_NeedVerify_RcvBuf[len]));
+                    main_tabControl.SelectedTab = errorLog_tabPage;
+                }
+                else if (m_isVerifiedTimeoutError == true) {
+                    Stop_AutoDataSend();
+                    errorLog_richTextBox.AppendText(String.Format("Verify data timeout: {0} of {1} bytes came back within {2} ms\n", m_NeedVerify_RcvBuf_Len, m_NeedVerify_XmtBuf_Len, VERIFY_TIMEOUT));
+                    main_tabControl.SelectedTab = errorLog_tabPage;
+                }
+                else if (m_isFileSendingComplete == true) {
+                    Stop_AutoDataSend();
                 }
             }
 

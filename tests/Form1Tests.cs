@@ -1,7 +1,9 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -131,8 +133,7 @@ namespace Form1Tests
             using (var ui = new FormUnderTest(FormUnderTest.Device("A1"))) {
                 ui.Connect(0);
                 ui.Get<RadioButton>("userData_radioButton").PerformClick();
-                ui.Type("0123456789");
-                ui.WaitFor(() => Regex.IsMatch(ui.Get<Label>("calculateBuadRate_label").Text, @"^Estimated speed:  TX:  [1-9]\d* bps,  RX:  [1-9]\d* bps$"), 3000);
+                ui.WaitFor(() => ui.Type("x") && Regex.IsMatch(ui.Get<Label>("calculateBuadRate_label").Text, @"^Estimated speed:  TX:  [1-9]\d* bps,  RX:  [1-9]\d* bps$"), 3000);
 
                 SplitContainer split = ui.Get<SplitContainer>("view_splitContainer");
                 ui.Get<RadioButton>("txView_radioButton").PerformClick();
@@ -141,6 +142,126 @@ namespace Form1Tests
                 Assert.True(split.Panel1Collapsed);
                 ui.Get<Button>("clearRxTextbox_button").PerformClick();
                 Assert.Equal("", ui.Get<TextBox>("receiveData_textBox").Text);
+            }
+        }
+    }
+}
+
+namespace Form1Tests
+{
+    public class AutoDataTests
+    {
+        /// <summary>Plays the far end at a bridge's pseudo-terminal: what it reads goes to answer.</summary>
+        static Thread FarEnd(string path, Func<byte[], int, byte[]> answer)
+        {
+            var thread = new Thread(() => {
+                try {
+                    using (var tty = new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1)) {
+                        byte[] bytes = new byte[4096];
+                        int total = 0, count;
+                        while ((count = tty.Read(bytes, 0, bytes.Length)) > 0) {
+                            byte[] back = answer(bytes.Take(count).ToArray(), total);
+                            total += count;
+                            tty.Write(back, 0, back.Length);
+                            tty.Flush();
+                        }
+                    }
+                }
+                catch (IOException) {
+                    // The port closed.
+                }
+            });
+            thread.IsBackground = true;
+            thread.Start();
+            return thread;
+        }
+
+        static void ConnectFast(FormUnderTest ui)
+        {
+            ui.Get<ComboBox>("buadRate_comboBox").Text = "921600";
+            ui.Connect(0);
+        }
+
+        [Fact]
+        public void PatternWithVerifyRunsUntilStopAndComesBackAsSent()
+        {
+            using (var ui = new FormUnderTest(FormUnderTest.Device("A1"))) {
+                TextBox tx = ui.Get<TextBox>("transmitData_textBox"), rx = ui.Get<TextBox>("receiveData_textBox");
+                ui.Connect(0);
+                ui.Get<CheckBox>("isVerifyData_checkBox").Checked = true;
+                ui.Get<Button>("sendAutoData_button").PerformClick();
+                Assert.Equal("Stop", ui.Get<Button>("sendAutoData_button").Text);
+                ui.WaitFor(() => rx.TextLength > 5000);
+                ui.Get<Button>("sendAutoData_button").PerformClick();
+
+                Assert.Equal("Start", ui.Get<Button>("sendAutoData_button").Text);
+                ui.WaitFor(() => rx.TextLength == tx.TextLength);
+                Assert.Equal(tx.Text, rx.Text);
+                Assert.StartsWith(" !\"#$%", tx.Text);
+                Assert.Equal("", ui.Get<RichTextBox>("errorLog_richTextBox").Text);
+            }
+        }
+
+        [Fact]
+        public void FileArrivesWholeAndTheSendEndsWithTheReport()
+        {
+            using (var ui = new FormUnderTest(FormUnderTest.Device("A1"))) {
+                string file = Path.Combine(ui.Dir, "send.txt");
+                string text = string.Concat(Enumerable.Range(0, 700).Select(i => i + ","));
+                File.WriteAllText(file, text);
+                ConnectFast(ui);
+                ui.Get<RadioButton>("sendFile_radioButton").PerformClick();
+                ui.AnswerDialog(() => ui.Get<Button>("sendAutoData_button").PerformClick(), file);
+
+                string caption = ui.AnswerDialog(() => ui.WaitFor(() => ui.Get<Button>("sendAutoData_button").Text == "Start"));
+                Assert.Equal("Auto Data Send File Complete", caption);
+                ui.WaitFor(() => ui.Get<TextBox>("receiveData_textBox").Text == text);
+                Assert.False(ui.Get<ProgressBar>("fileProgress_progressBar").Visible);
+            }
+        }
+
+        [Fact]
+        public void AByteComingBackChangedStopsTheSendAndIsLogged()
+        {
+            using (var ui = new FormUnderTest()) {
+                string far = Path.Combine(ui.Dir, "far");
+                ui.WriteDevices(FormUnderTest.Device("P1", far));
+                ui.DeviceChange(0x8000);
+                ConnectFast(ui);
+                FarEnd(far, (bytes, offset) => {
+                    if (offset <= 10 && 10 < offset + bytes.Length) {
+                        bytes[10 - offset] ^= 0x01;
+                    }
+                    return bytes;
+                });
+                ui.Get<CheckBox>("isVerifyData_checkBox").Checked = true;
+                ui.Get<Button>("sendAutoData_button").PerformClick();
+
+                ui.WaitFor(() => ui.Get<Button>("sendAutoData_button").Text == "Start");
+                Assert.Contains("offset 10 of the block: sent 0x2A, received 0x2B", ui.Get<RichTextBox>("errorLog_richTextBox").Text);
+            }
+        }
+
+        [Fact]
+        public void EchoSendsBackWhatTheFarEndSends()
+        {
+            using (var ui = new FormUnderTest()) {
+                string far = Path.Combine(ui.Dir, "far");
+                ui.WriteDevices(FormUnderTest.Device("P1", far));
+                ui.DeviceChange(0x8000);
+                ui.Connect(0);
+                ui.Get<CheckBox>("echoback_checkBox").Checked = true;
+                Assert.False(ui.Get<Button>("sendAutoData_button").Enabled);
+
+                using (var tty = new FileStream(far, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1)) {
+                    tty.Write(Encoding.ASCII.GetBytes("ping"), 0, 4);
+                    byte[] back = new byte[4];
+                    int count = 0;
+                    while (count < 4) {
+                        count += tty.Read(back, count, 4 - count);
+                    }
+                    Assert.Equal("ping", Encoding.ASCII.GetString(back));
+                }
             }
         }
     }

@@ -57,7 +57,7 @@ namespace Form1Tests
         }
 
         /// <summary>Types text into the TX box a key at a time, each with its KeyDown.</summary>
-        public void Type(string text)
+        public bool Type(string text)
         {
             TextBox box = Get<TextBox>("transmitData_textBox");
             MethodInfo onKeyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -65,6 +65,7 @@ namespace Form1Tests
                 onKeyDown.Invoke(box, new object[] { new KeyEventArgs(Keys.None) });
                 box.AppendText(key.ToString());
             }
+            return true;
         }
 
         /// <summary>Selects the bridge and clicks Connect.</summary>

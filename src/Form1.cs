@@ -146,6 +146,17 @@ namespace draroLor
         [DllImport("XR21B142x.dll")]
         unsafe private static extern XR21B142x_STATUS XR21B142x_Write(XR21B142x_HIDUART_HANDLE handle, SByte* buffer, DWORD bytesToWrite, out DWORD bytesWritten);
         /// <summary>
+        /// report[0] is the report ID; length counts it and is 1..64. Get fills the rest of report.
+        /// </summary>
+        [DllImport("XR21B142x.dll")]
+        private static extern XR21B142x_STATUS XR21B142x_SetFeatureReport(XR21B142x_HIDUART_HANDLE handle, BYTE[] report, DWORD length);
+        [DllImport("XR21B142x.dll")]
+        private static extern XR21B142x_STATUS XR21B142x_GetFeatureReport(XR21B142x_HIDUART_HANDLE handle, BYTE[] report, DWORD length);
+        [DllImport("XR21B142x.dll")]
+        private static extern XR21B142x_STATUS XR21B142x_SetRegister(XR21B142x_HIDUART_HANDLE handle, u16 address, u16 value);
+        [DllImport("XR21B142x.dll")]
+        private static extern XR21B142x_STATUS XR21B142x_GetRegister(XR21B142x_HIDUART_HANDLE handle, u16 address, out u16 value);
+        /// <summary>
         /// Makes a pending read or write on the handle return early.
         /// </summary>
         [DllImport("XR21B142x.dll")]
@@ -1407,6 +1418,7 @@ namespace draroLor
             this.main_tabControl.Controls.Add(this.view_tabPage);
             this.main_tabControl.Controls.Add(this.hidCtrl_tabPage);
             this.main_tabControl.Controls.Add(this.errorLog_tabPage);
+            this.main_tabControl.Controls.Add(this.setGet_regMem_tabPage);
             this.main_tabControl.Location = new System.Drawing.Point(6, 204);
             this.main_tabControl.Name = "main_tabControl";
             this.main_tabControl.SelectedIndex = 0;
@@ -2633,16 +2645,76 @@ namespace draroLor
             }
         }
 
+        /// <summary>
+        /// Set Report sends the typed hex bytes, the first being the report ID, filled with zeros
+        /// to the set length. Get Report asks for the report whose ID is the first typed byte, of
+        /// the get length, and adds it to the receive box. A length the TextChanged check marked
+        /// red is refused.
+        /// </summary>
         void sendFeatureReport_button_Click(Object sender, EventArgs e)
         {
+            TextBox reportLen_textBox = setReport_radioButton.Checked ? setReportLen_textBox : getReportLen_textBox;
+            List<BYTE> typedBytes = new List<BYTE>();
+            BYTE[] report;
+
+            if (reportLen_textBox.BackColor == Color.Red) {
+                MessageBox.Show("The report length must be 1 to 64 bytes!", "Feature Report");
+                return;
+            }
+            foreach (String value in sendFeatureReport_textBox.Text.Split(' ')) {
+                if (value.Length != 0) {
+                    typedBytes.Add(byte.Parse(value, System.Globalization.NumberStyles.HexNumber));
+                }
+            }
+            report = new BYTE[byte.Parse(reportLen_textBox.Text, System.Globalization.NumberStyles.Number)];
+            typedBytes.CopyTo(0, report, 0, Math.Min(typedBytes.Count, report.Length));
+
+            if (setReport_radioButton.Checked) {
+                if (XR21B142x_SetFeatureReport(m_hidUartHandle, report, (DWORD)report.Length) != XR21B142x_SUCCESS) {
+                    MessageBox.Show("Fail to set the feature report!", "Feature Report");
+                }
+            }
+            else if (XR21B142x_GetFeatureReport(m_hidUartHandle, report, (DWORD)report.Length) != XR21B142x_SUCCESS) {
+                MessageBox.Show("Fail to get the feature report!", "Feature Report");
+            }
+            else {
+                receiveFeatureReport_textBox.AppendText(BitConverter.ToString(report).Replace('-', ' ') + "\r\n");
+            }
         }
 
+        /// <summary>
+        /// Writes WDATA at WADDR, both 16-bit hex; text that is not is refused with no call.
+        /// </summary>
         void writeRegMem_button_Click(Object sender, EventArgs e)
         {
+            u16 address, value;
+
+            if (u16.TryParse(WADDR_textBox.Text, System.Globalization.NumberStyles.HexNumber, null, out address)
+                && u16.TryParse(WDATA_textBox.Text, System.Globalization.NumberStyles.HexNumber, null, out value)
+                && XR21B142x_SetRegister(m_hidUartHandle, address, value) == XR21B142x_SUCCESS) {
+                writeRegMem_status_label.Text = "Success";
+            }
+            else {
+                writeRegMem_status_label.Text = "Failed";
+            }
         }
 
+        /// <summary>
+        /// Reads RADDR, 16-bit hex, into RDATA as four hex digits; text that is not hex is refused
+        /// with no call.
+        /// </summary>
         void readRegMem_button_Click(Object sender, EventArgs e)
         {
+            u16 address, value;
+
+            if (u16.TryParse(RADDR_textBox.Text, System.Globalization.NumberStyles.HexNumber, null, out address)
+                && XR21B142x_GetRegister(m_hidUartHandle, address, out value) == XR21B142x_SUCCESS) {
+                RDATA_textBox.Text = value.ToString("X4");
+                readRegMem_status_label.Text = "Success";
+            }
+            else {
+                readRegMem_status_label.Text = "Failed";
+            }
         }
 
         /// <summary>

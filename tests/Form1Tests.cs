@@ -29,6 +29,18 @@ namespace Form1Tests
         }
 
         [Fact]
+        public void CloseClosesTheWindowAndThePort()
+        {
+            using (var ui = new FormUnderTest(FormUnderTest.Device("P1", "{far}"))) {
+                ui.Connect(0);
+                Assert.True(File.Exists(ui.FarEnd));
+                ui.Get<Button>("close_button").PerformClick();
+                Assert.True(ui.Form.IsDisposed);
+                Assert.False(File.Exists(ui.FarEnd));
+            }
+        }
+
+        [Fact]
         public void DeviceArrivalRelistsAndNoDeviceLeavesConnectDisabled()
         {
             using (var ui = new FormUnderTest()) {
@@ -223,12 +235,9 @@ namespace Form1Tests
         [Fact]
         public void AByteComingBackChangedStopsTheSendAndIsLogged()
         {
-            using (var ui = new FormUnderTest()) {
-                string far = Path.Combine(ui.Dir, "far");
-                ui.WriteDevices(FormUnderTest.Device("P1", far));
-                ui.DeviceChange(0x8000);
+            using (var ui = new FormUnderTest(FormUnderTest.Device("P1", "{far}"))) {
                 ConnectFast(ui);
-                FarEnd(far, (bytes, offset) => {
+                FarEnd(ui.FarEnd, (bytes, offset) => {
                     if (offset <= 10 && 10 < offset + bytes.Length) {
                         bytes[10 - offset] ^= 0x01;
                     }
@@ -245,15 +254,12 @@ namespace Form1Tests
         [Fact]
         public void EchoSendsBackWhatTheFarEndSends()
         {
-            using (var ui = new FormUnderTest()) {
-                string far = Path.Combine(ui.Dir, "far");
-                ui.WriteDevices(FormUnderTest.Device("P1", far));
-                ui.DeviceChange(0x8000);
+            using (var ui = new FormUnderTest(FormUnderTest.Device("P1", "{far}"))) {
                 ui.Connect(0);
                 ui.Get<CheckBox>("echoback_checkBox").Checked = true;
                 Assert.False(ui.Get<Button>("sendAutoData_button").Enabled);
 
-                using (var tty = new FileStream(far, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1)) {
+                using (var tty = new FileStream(ui.FarEnd, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1)) {
                     tty.Write(Encoding.ASCII.GetBytes("ping"), 0, 4);
                     byte[] back = new byte[4];
                     int count = 0;
@@ -262,6 +268,65 @@ namespace Form1Tests
                     }
                     Assert.Equal("ping", Encoding.ASCII.GetString(back));
                 }
+            }
+        }
+    }
+}
+
+namespace Form1Tests
+{
+    public class HidControlTests
+    {
+        [Fact]
+        public void FeatureReportSetThenGetShowsTheBytesSetAndALengthOfZeroIsRefused()
+        {
+            using (var ui = new FormUnderTest(FormUnderTest.Device("A1"))) {
+                ui.Connect(0);
+                ui.Get<TabControl>("main_tabControl").SelectedTab = ui.Get<TabPage>("hidCtrl_tabPage");
+                TextBox received = ui.Get<TextBox>("receiveFeatureReport_textBox");
+                Button send = ui.Get<Button>("sendFeatureReport_button");
+
+                ui.Get<RadioButton>("setReport_radioButton").PerformClick();
+                ui.Get<TextBox>("setReportLen_textBox").Text = "8";
+                ui.Get<TextBox>("sendFeatureReport_textBox").Text = "05 11 a2  33";
+                Assert.Equal("4", ui.Get<Label>("numBytes_SendFeatureReport_label").Text);
+                send.PerformClick();
+
+                ui.Get<RadioButton>("getReport_radioButton").PerformClick();
+                ui.Get<TextBox>("getReportLen_textBox").Text = "6";
+                ui.Get<TextBox>("sendFeatureReport_textBox").Text = "05";
+                send.PerformClick();
+                Assert.Equal("05 11 A2 33 00 00\r\n", received.Text);
+
+                ui.Get<TextBox>("getReportLen_textBox").Text = "0";
+                Assert.Equal("Feature Report", ui.AnswerDialog(() => send.PerformClick()));
+                Assert.Equal("05 11 A2 33 00 00\r\n", received.Text);
+            }
+        }
+
+        [Fact]
+        public void RegisterWrittenReadsBackAndTextThatIsNotHexIsRefused()
+        {
+            using (var ui = new FormUnderTest(FormUnderTest.Device("A1"))) {
+                ui.Connect(0);
+                ui.Get<TabControl>("main_tabControl").SelectedTab = ui.Get<TabPage>("setGet_regMem_tabPage");
+                ui.Get<TextBox>("WADDR_textBox").Text = "12ab";
+                ui.Get<TextBox>("WDATA_textBox").Text = "BEEF";
+                ui.Get<Button>("button1").PerformClick();
+                Assert.Equal("Success", ui.Get<Label>("writeRegMem_status_label").Text);
+
+                ui.Get<TextBox>("RADDR_textBox").Text = "12AB";
+                ui.Get<Button>("button2").PerformClick();
+                Assert.Equal("BEEF", ui.Get<TextBox>("RDATA_textBox").Text);
+                Assert.Equal("Success", ui.Get<Label>("readRegMem_status_label").Text);
+
+                ui.Get<TextBox>("WADDR_textBox").Text = "12AG";
+                ui.Get<Button>("button1").PerformClick();
+                Assert.Equal("Failed", ui.Get<Label>("writeRegMem_status_label").Text);
+                ui.Get<TextBox>("RADDR_textBox").Text = "";
+                ui.Get<Button>("button2").PerformClick();
+                Assert.Equal("Failed", ui.Get<Label>("readRegMem_status_label").Text);
+                Assert.Equal("BEEF", ui.Get<TextBox>("RDATA_textBox").Text);
             }
         }
     }

@@ -33,7 +33,13 @@ namespace Form1Tests
             Application.DoEvents();
         }
 
-        /// <summary>A device line of the stand-in library: VID 1234, far end "loop" or a path.</summary>
+        /// <summary>Where a bridge whose far end is "{far}" links its pseudo-terminal.</summary>
+        public string FarEnd
+        {
+            get { return Path.Combine(Dir, "far"); }
+        }
+
+        /// <summary>A device line of the stand-in library: VID 1234, far end "loop" or "{far}".</summary>
         public static string Device(string serial, string farEnd = "loop", string vid = "1234")
         {
             return $"path-{serial}|{serial}|Product {serial}|Maker {serial}|{vid}|14{serial.Length}0|1420|2|{farEnd}";
@@ -41,7 +47,7 @@ namespace Form1Tests
 
         public void WriteDevices(params string[] lines)
         {
-            File.WriteAllLines(m_deviceFile, lines);
+            File.WriteAllLines(m_deviceFile, lines.Select(line => line.Replace("{far}", FarEnd)));
         }
 
         public T Get<T>(string name) where T : Control
@@ -116,7 +122,9 @@ namespace Form1Tests
         public void Dispose()
         {
             // Closing a window that was shown without a dialog also disposes it.
-            Form.Close();
+            if (!Form.IsDisposed) {
+                Form.Close();
+            }
             Directory.Delete(Dir, true);
         }
     }

@@ -263,9 +263,19 @@ namespace Form1Tests
                     tty.Write(Encoding.ASCII.GetBytes("ping"), 0, 4);
                     byte[] back = new byte[4];
                     int count = 0;
-                    while (count < 4) {
-                        count += tty.Read(back, count, 4 - count);
-                    }
+                    var reader = new Thread(() => {
+                        try {
+                            while (count < 4) {
+                                count += tty.Read(back, count, 4 - count);
+                            }
+                        }
+                        catch (IOException) {
+                            // The port closed.
+                        }
+                    });
+                    reader.IsBackground = true;
+                    reader.Start();
+                    ui.WaitFor(() => !reader.IsAlive, 5000);
                     Assert.Equal("ping", Encoding.ASCII.GetString(back));
                 }
             }

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using draroLor;
 using Xunit;
@@ -20,6 +19,8 @@ namespace Form1Tests
         public readonly Form1 Form;
         public readonly string Dir;
         readonly string m_deviceFile;
+        /// <summary>The hidden window whose modal loop WaitFor runs; it is no dialog to answer.</summary>
+        Form m_waiter;
 
         public FormUnderTest(params string[] devices)
         {
@@ -28,6 +29,9 @@ namespace Form1Tests
             m_deviceFile = Path.Combine(Dir, "devices.txt");
             WriteDevices(devices);
             Environment.SetEnvironmentVariable("XR21B142X_DEVICES", m_deviceFile);
+            // Mono's file dialog opens in the desktop folder when the folder it remembers is gone,
+            // and takes a typed path only when the folder it is in exists.
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", Dir);
             Form = new Form1();
             Form.Show();
             Application.DoEvents();
@@ -84,39 +88,76 @@ namespace Form1Tests
 
         /// <summary>
         /// Runs action, answering the dialog it opens: a file dialog gets fileName and its Save or
-        /// Open button, a message box its OK. Returns the dialog's caption.
+        /// Open button, a message box its OK. Returns the dialog's caption. A second dialog, or one
+        /// still open after the time, is closed and fails the test.
         /// </summary>
-        public string AnswerDialog(Action action, string fileName = null)
+        public string AnswerDialog(Action action, string fileName = null, int milliSec = 10000)
         {
-            string caption = null;
+            string caption = null, unanswered = null;
+            Form answered = null;
+            DateTime end = DateTime.Now.AddMilliseconds(milliSec);
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (sender, e) => {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != Form && f.Visible);
-                if (dialog == null) {
+                Form[] dialogs = Application.OpenForms.Cast<Form>().Where(f => f != Form && f != m_waiter && f.Visible).ToArray();
+                Form dialog = dialogs.FirstOrDefault(f => f != answered) ?? answered;
+                if (dialog == null || (dialog == answered && unanswered == null && DateTime.Now < end)) {
                     return;
                 }
-                timer.Stop();
+                ComboBox name = dialog.Controls.OfType<ComboBox>().FirstOrDefault(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
+                Button answer = dialog.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Save" || b.Text == "Open" || b.Text == "OK");
+                if (answered != null || DateTime.Now >= end || answer == null || (fileName != null && name == null)) {
+                    unanswered = unanswered ?? dialog.Text;
+                    dialog.Close();
+                    return;
+                }
+                answered = dialog;
                 caption = dialog.Text;
                 if (fileName != null) {
-                    dialog.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
+                    name.Text = fileName;
                 }
-                dialog.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open" || b.Text == "OK").PerformClick();
+                // Clicked once this Tick has returned, so that the timer can close a dialog the
+                // click opens.
+                dialog.BeginInvoke((Action)answer.PerformClick);
             };
             timer.Start();
-            action();
-            timer.Dispose();
+            try {
+                action();
+            }
+            finally {
+                timer.Dispose();
+            }
+            Assert.True(unanswered == null, "dialog left unanswered: " + unanswered);
             return caption;
         }
 
-        /// <summary>Runs the window's messages until condition holds; fails after the time.</summary>
+        /// <summary>
+        /// Runs the window's messages until condition holds; fails after the time. They run in
+        /// the modal loop of a hidden window that a timer closes, since Application.DoEvents does
+        /// not return while a timer's Tick takes longer than its interval.
+        /// </summary>
         public void WaitFor(Func<bool> condition, int milliSec = 10000)
         {
             DateTime end = DateTime.Now.AddMilliseconds(milliSec);
-            while (!condition()) {
-                Assert.True(DateTime.Now < end, "timed out waiting");
-                Application.DoEvents();
-                Thread.Sleep(10);
+            bool held = condition(), done = held;
+            using (var waiter = new Form { ShowInTaskbar = false, StartPosition = FormStartPosition.Manual, FormBorderStyle = FormBorderStyle.None })
+            using (var timer = new System.Windows.Forms.Timer { Interval = 10 }) {
+                waiter.SetBounds(-100, -100, 1, 1);
+                timer.Tick += (sender, e) => {
+                    done = done || (held = condition()) || DateTime.Now >= end;
+                    if (done) {
+                        // Posted at each tick: the modal loop sees the window closed only after a
+                        // message of its own, and a dialog's loop may run above it.
+                        waiter.BeginInvoke((Action)waiter.Close);
+                    }
+                };
+                if (!done) {
+                    m_waiter = waiter;
+                    timer.Start();
+                    waiter.ShowDialog();
+                    m_waiter = null;
+                }
             }
+            Assert.True(held, "timed out waiting");
         }
 
         public void Dispose()

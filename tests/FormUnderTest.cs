@@ -99,7 +99,7 @@ namespace Form1Tests
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (sender, e) => {
                 Form[] dialogs = Application.OpenForms.Cast<Form>().Where(f => f != Form && f != m_waiter && f.Visible).ToArray();
-                Form dialog = dialogs.FirstOrDefault(f => f != answered) ?? answered;
+                Form dialog = dialogs.FirstOrDefault(f => f != answered) ?? dialogs.FirstOrDefault();
                 if (dialog == null || (dialog == answered && unanswered == null && DateTime.Now < end)) {
                     return;
                 }

@@ -137,8 +137,11 @@ namespace Form1Tests
         /// </summary>
         public void WaitFor(Func<bool> condition, int milliSec = 10000)
         {
+            if (condition()) {
+                return;
+            }
             DateTime end = DateTime.Now.AddMilliseconds(milliSec);
-            bool held = condition(), done = held;
+            bool held = false, done = false;
             using (var waiter = new Form { ShowInTaskbar = false, StartPosition = FormStartPosition.Manual, FormBorderStyle = FormBorderStyle.None })
             using (var timer = new System.Windows.Forms.Timer { Interval = 10 }) {
                 waiter.SetBounds(-100, -100, 1, 1);
@@ -150,12 +153,10 @@ namespace Form1Tests
                         waiter.BeginInvoke((Action)waiter.Close);
                     }
                 };
-                if (!done) {
-                    m_waiter = waiter;
-                    timer.Start();
-                    waiter.ShowDialog();
-                    m_waiter = null;
-                }
+                m_waiter = waiter;
+                timer.Start();
+                waiter.ShowDialog();
+                m_waiter = null;
             }
             Assert.True(held, "timed out waiting");
         }

@@ -2093,6 +2093,8 @@ namespace draroLor
                     m_saveFileStream.Close();
                     m_saveFileStream = null;
                 }
+                capture_checkBox.Enabled = false;
+                captureFileName_label.Enabled = false;
                 MessageBox.Show("Fail to create file!", "Save");
                 return;
             }

@@ -98,6 +98,13 @@ namespace Form1Tests
                     byte[] bytes = new byte[100];
                     Assert.Equal("captured\r\n", Encoding.ASCII.GetString(bytes, 0, file.Read(bytes, 0, bytes.Length)));
                 }
+
+                // A file that another program holds open cannot be created: Capture stays off until one is.
+                string heldFile = Path.Combine(ui.Dir, "held.bin");
+                using (new FileStream(heldFile, FileMode.Create, FileAccess.ReadWrite, FileShare.None)) {
+                    ui.AnswerDialog(() => ui.Get<Button>("captureFileName_button").PerformClick(), heldFile, count: 3);
+                }
+                Assert.False(ui.Get<CheckBox>("capture_checkBox").Enabled);
             }
         }
 

@@ -87,14 +87,15 @@ namespace Form1Tests
         }
 
         /// <summary>
-        /// Runs action, answering the dialog it opens: a file dialog gets fileName and its Save or
-        /// Open button, a message box its OK. Returns the dialog's caption. A second dialog, or one
-        /// still open after the time, is closed and fails the test.
+        /// Runs action, answering the count dialogs it opens in turn: a file dialog gets fileName
+        /// and its Save or Open button, a message box its OK. Returns the last one's caption. One
+        /// more dialog, or one still open after the time, is closed and fails the test.
         /// </summary>
-        public string AnswerDialog(Action action, string fileName = null, int milliSec = 10000)
+        public string AnswerDialog(Action action, string fileName = null, int milliSec = 10000, int count = 1)
         {
             string caption = null, unanswered = null;
             Form answered = null;
+            int answers = 0;
             DateTime end = DateTime.Now.AddMilliseconds(milliSec);
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (sender, e) => {
@@ -105,15 +106,17 @@ namespace Form1Tests
                 }
                 ComboBox name = dialog.Controls.OfType<ComboBox>().FirstOrDefault(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
                 Button answer = dialog.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Save" || b.Text == "Open" || b.Text == "OK");
-                if (answered != null || DateTime.Now >= end || answer == null || (fileName != null && name == null)) {
+                if (answers == count || DateTime.Now >= end || answer == null || (fileName != null && name == null)) {
                     unanswered = unanswered ?? dialog.Text;
                     dialog.Close();
                     return;
                 }
                 answered = dialog;
+                answers++;
                 caption = dialog.Text;
                 if (fileName != null) {
                     name.Text = fileName;
+                    fileName = null;
                 }
                 // Clicked once this Tick has returned, so that the timer can close a dialog the
                 // click opens.

@@ -354,10 +354,12 @@ namespace draroLor
 
         /// <summary>
         /// Picks the send mode: 0 is pattern, 1 is 'U', 2 is file. It then starts a new background
-        /// transfer thread. Cancelling the file dialog returns before any state is changed.
+        /// transfer thread, handing it the file opened. Cancelling the file dialog, or a file that
+        /// cannot be opened, returns before any state is changed.
         /// </summary>
         private void Start_AutoDataSend()
         {
+            FileStream fileStream = null;
             if (true == sendPattern_radioButton.Checked) {
                 m_sendAutoDataMode = 0;
             } else if (true == sendU_radioButton.Checked) {
@@ -368,6 +370,13 @@ namespace draroLor
                     return;
                 }
                 m_autoDataFileName = openFileDialog.FileName;
+                try {
+                    fileStream = new FileStream(m_autoDataFileName, FileMode.Open, FileAccess.Read, FileShare.Read);
+                }
+                catch (Exception) {
+                    MessageBox.Show("Fail to open file!", "Auto Data Send");
+                    return;
+                }
                 m_isFileSendingComplete = false;
                 // The timer starts when the file is chosen. The throughput shown in
                 // Stop_AutoDataSend includes everything from this point onward.
@@ -397,7 +406,7 @@ namespace draroLor
             // As a background thread, it does not keep the process alive after the form closes.
             m_transferThr.IsBackground = true;
             m_transferThr.Priority = ThreadPriority.Normal;
-            m_transferThr.Start();
+            m_transferThr.Start(fileStream);
         }
 
         /// <summary>
@@ -2475,7 +2484,8 @@ namespace draroLor
 
         /// <summary>
         /// Writes blocks while m_isAutoTransmitting, by m_sendAutoDataMode: a repeating pattern,
-        /// 'U's, or the file m_autoDataFileName until its end, which sets m_isFileSendingComplete.
+        /// 'U's, or the file m_autoDataFileName, open in param, until its end, which sets
+        /// m_isFileSendingComplete.
         /// With verification, each block is kept in m_NeedVerify_XmtBuf for the receive thread to
         /// compare, and waits until the block before came back the same.
         /// </summary>
@@ -2484,14 +2494,13 @@ namespace draroLor
             byte[] xmtBuf = new byte[XMT_BLOCK_SIZE];
             Int32 len = XMT_BLOCK_SIZE;
             DWORD bytesWritten;
-            FileStream fileStream = null;
+            FileStream fileStream = (FileStream)param;
 
             for (Int32 i = 0; i < XMT_BLOCK_SIZE; i++) {
                 // The pattern's 64 characters, ' ' to '_', go evenly into a block.
                 xmtBuf[i] = (m_sendAutoDataMode == 1) ? (byte)'U' : (byte)(0x20 + i % 0x40);
             }
-            if (m_sendAutoDataMode == 2) {
-                fileStream = new FileStream(m_autoDataFileName, FileMode.Open, FileAccess.Read, FileShare.Read);
+            if (fileStream != null) {
                 m_sendingFileSize = (Int32)fileStream.Length;
                 m_sendingFileProgress = 0;
             }

@@ -230,6 +230,10 @@ namespace Form1Tests
                 File.WriteAllText(file, text);
                 ConnectFast(ui);
                 ui.Get<RadioButton>("sendFile_radioButton").PerformClick();
+                using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) {
+                    Assert.Equal("Auto Data Send", ui.AnswerDialog(() => ui.Get<Button>("sendAutoData_button").PerformClick(), file, count: 2));
+                }
+                Assert.Equal("Start", ui.Get<Button>("sendAutoData_button").Text);
                 ui.AnswerDialog(() => ui.Get<Button>("sendAutoData_button").PerformClick(), file);
 
                 string caption = ui.AnswerDialog(() => ui.WaitFor(() => ui.Get<Button>("sendAutoData_button").Text == "Start"));

@@ -10,9 +10,10 @@
  * where, while the port is open, the slave of a pseudo-terminal in raw mode is linked, so that
  * another program can be the far end. Lines starting with '#' are skipped.
  *
- * A write takes the time its frames take on the wire at the port's setting; a read waits for data
- * and returns early, with nothing read, on CancelIo or CloseUart. Feature reports (by report ID)
- * and 16-bit registers are kept per device while the process runs.
+ * A write takes the time its frames take on the wire at the port's setting, and without flow
+ * control it does not wait for a far end that doesn't read; a read waits for data and returns
+ * early, with nothing read, on CancelIo or CloseUart. Feature reports (by report ID) and 16-bit
+ * registers are kept per device while the process runs.
  */
 #define _GNU_SOURCE
 #include <errno.h>
@@ -59,6 +60,7 @@ struct port {
     struct device *device;
     int read_fd, write_fd, slave_fd;
     uint32_t baud_rate;
+    uint8_t flow_control;
     unsigned frame_half_bits;   /* start, data, parity and stop bits of one frame, times two */
 };
 
@@ -267,6 +269,7 @@ int32_t XR21B142x_SetUartConfig(uint32_t handle, uint32_t baudRate, uint8_t data
         return XR21B142x_INVALID_PARAMETER;
     if (!(p = enter(handle))) return XR21B142x_INVALID_PARAMETER;
     p->baud_rate = baudRate;
+    p->flow_control = flowControl;
     p->frame_half_bits = 2 * (1 + dataBits + (parity != 0)) + (stopBits == 0 ? 2 : dataBits == 5 ? 3 : 4);
     leave(p);
     return XR21B142x_SUCCESS;
@@ -328,11 +331,13 @@ int32_t XR21B142x_Write(uint32_t handle, const void *buffer, uint32_t bytesToWri
         usleep(left < 10000 ? left : 10000);
     }
     while (!cancelled(p, gen) && done < bytesToWrite) {
-        ssize_t n;
-        if (!wait_fd(p->write_fd, POLLOUT)) continue;
-        n = write(p->write_fd, (const char *)buffer + done, bytesToWrite - done);
+        ssize_t n = write(p->write_fd, (const char *)buffer + done, bytesToWrite - done);
         if (n < 0 && errno != EAGAIN) break;
         if (n > 0) done += n;
+        /* Without flow control the bytes go out all the same: what a far end that doesn't read
+           has no room for is lost. */
+        else if (!p->flow_control) done = bytesToWrite;
+        else wait_fd(p->write_fd, POLLOUT);
     }
     leave(p);
     *bytesWritten = done;

@@ -244,6 +244,18 @@ namespace Form1Tests
         }
 
         [Fact]
+        public void PatternGoesOnWhenNobodyReadsTheFarEnd()
+        {
+            using (var ui = new FormUnderTest(FormUnderTest.Device("P1", "{far}"))) {
+                ConnectFast(ui);
+                ui.Get<Button>("sendAutoData_button").PerformClick();
+                // By then, what the far end's pseudo-terminal holds unread has long been filled.
+                DateTime filled = DateTime.Now.AddSeconds(3);
+                ui.WaitFor(() => DateTime.Now > filled && Regex.IsMatch(ui.Get<Label>("calculateBuadRate_label").Text, @"TX:  \d{6,} bps"), 6000);
+            }
+        }
+
+        [Fact]
         public void AByteComingBackChangedStopsTheSendAndIsLogged()
         {
             using (var ui = new FormUnderTest(FormUnderTest.Device("P1", "{far}"))) {

@@ -89,14 +89,14 @@ namespace Form1Tests
         /// <summary>
         /// Runs action, answering the count dialogs it opens in turn: a file dialog gets fileName
         /// and its Save or Open button, a message box its OK. Returns the last one's caption. One
-        /// more dialog, or one still open after the time, is closed and fails the test.
+        /// more dialog, or one still open after 10 s, is closed and fails the test.
         /// </summary>
-        public string AnswerDialog(Action action, string fileName = null, int milliSec = 10000, int count = 1)
+        public string AnswerDialog(Action action, string fileName = null, int count = 1)
         {
             string caption = null, unanswered = null;
             Form answered = null;
             int answers = 0;
-            DateTime end = DateTime.Now.AddMilliseconds(milliSec);
+            DateTime end = DateTime.Now.AddSeconds(10);
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (sender, e) => {
                 Form[] dialogs = Application.OpenForms.Cast<Form>().Where(f => f != Form && f != m_waiter && f.Visible).ToArray();

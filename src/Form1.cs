@@ -658,7 +658,7 @@ namespace draroLor
                 return;
             }
             XR21B142x_GetString(deviceNum, deviceString, XR21B142x_GET_PRODUCT_STR);
-            serialNumberString_label.Text = deviceString.ToString();
+            productString_label.Text = deviceString.ToString();
             XR21B142x_GetString(deviceNum, deviceString, XR21B142x_GET_MANUFACTURER_STR);
             manufactureString_label.Text = deviceString.ToString();
             XR21B142x_GetAttributes(deviceNum, out vid, out pid);
@@ -714,7 +714,7 @@ namespace draroLor
 	    private TextBox sendFeatureReport_textBox;
 		private PictureBox pictureBox1;
         private Label manufactureString_label;
-        private Label serialNumberString_label;
+        private Label productString_label;
         private Label label5;
         
         private Label calculateBuadRate_label;
@@ -832,7 +832,7 @@ namespace draroLor
             this.label1 = new System.Windows.Forms.Label();
             this.manufactureString_label = new System.Windows.Forms.Label();
             this.vidString_label = new System.Windows.Forms.Label();
-            this.serialNumberString_label = new System.Windows.Forms.Label();
+            this.productString_label = new System.Windows.Forms.Label();
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
             this.verify_groupBox = new System.Windows.Forms.GroupBox();
             this.echoback_checkBox = new System.Windows.Forms.CheckBox();
@@ -1138,7 +1138,7 @@ namespace draroLor
             this.groupBox1.Controls.Add(this.label1);
             this.groupBox1.Controls.Add(this.manufactureString_label);
             this.groupBox1.Controls.Add(this.vidString_label);
-            this.groupBox1.Controls.Add(this.serialNumberString_label);
+            this.groupBox1.Controls.Add(this.productString_label);
             this.groupBox1.Controls.Add(this.pictureBox1);
             this.groupBox1.Controls.Add(this.verify_groupBox);
             this.groupBox1.Controls.Add(this.txrxView_groupBox);
@@ -1277,15 +1277,15 @@ namespace draroLor
             this.vidString_label.Text = "0";
             this.vidString_label.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             // 
-            // serialNumberString_label
+            // productString_label
             // 
-            this.serialNumberString_label.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            this.serialNumberString_label.Location = new System.Drawing.Point(85, 44);
-            this.serialNumberString_label.Name = "serialNumberString_label";
-            this.serialNumberString_label.Size = new System.Drawing.Size(328, 21);
-            this.serialNumberString_label.TabIndex = 47;
-            this.serialNumberString_label.Text = "0";
-            this.serialNumberString_label.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.productString_label.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+            this.productString_label.Location = new System.Drawing.Point(85, 44);
+            this.productString_label.Name = "productString_label";
+            this.productString_label.Size = new System.Drawing.Size(328, 21);
+            this.productString_label.TabIndex = 47;
+            this.productString_label.Text = "0";
+            this.productString_label.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             // 
             // pictureBox1
             // 

@@ -21,7 +21,7 @@ namespace Form1Tests
                 Assert.True(ui.Get<Button>("openDevice_button").Enabled);
 
                 list.SelectedIndex = 1;
-                Assert.Equal("Product B22", ui.Get<Label>("serialNumberString_label").Text);
+                Assert.Equal("Product B22", ui.Get<Label>("productString_label").Text);
                 Assert.Equal("Maker B22", ui.Get<Label>("manufactureString_label").Text);
                 Assert.Equal("1234", ui.Get<Label>("vidString_label").Text);
                 Assert.Equal("1430", ui.Get<Label>("pidString_label").Text);
@@ -51,7 +51,7 @@ namespace Form1Tests
                 ui.WriteDevices(FormUnderTest.Device("C1"));
                 ui.DeviceChange(0x8000);
                 Assert.Equal(new[] { "C1" }, list.Items.Cast<string>());
-                Assert.Equal("Product C1", ui.Get<Label>("serialNumberString_label").Text);
+                Assert.Equal("Product C1", ui.Get<Label>("productString_label").Text);
                 Assert.True(ui.Get<Button>("openDevice_button").Enabled);
             }
         }

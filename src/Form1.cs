@@ -346,7 +346,7 @@ namespace draroLor
                         // Bytes/Sec and 500.00 KBytes/Sec.
                         double timeCost_milliSec = GetTickCount() - m_XmtFile_startTime;
                         double fileSizeKByte = m_sendingFileSize;
-                        MessageBox.Show(String.Format("It tooks about {0:F2} seconds to transfer the complete file ({1:F2} KBytes).\r\n" + "Estimated throughput = {2:F0} Bytes/Sec ({3:F2} KBytes/Sec)", timeCost_milliSec / (double)1000, fileSizeKByte / (double)1000, (fileSizeKByte * (double)1000) / timeCost_milliSec, fileSizeKByte / timeCost_milliSec), "Auto Data Send File Complete"); 
+                        MessageBox.Show(String.Format("It tooks about {0:F2} seconds to transfer the complete file ({1:F2} KBytes).\r\n" + "Estimated throughput = {2:F0} Bytes/Sec ({3:F2} KBytes/Sec)", timeCost_milliSec / 1000, fileSizeKByte / 1000, (fileSizeKByte * 1000) / timeCost_milliSec, fileSizeKByte / timeCost_milliSec), "Auto Data Send File Complete"); 
                     }
                 }
             }
@@ -527,7 +527,7 @@ namespace draroLor
             }
 		
             // Same wrap split as the write side, for a read that crosses the end of the pool.
-            System.Int32 diff = (m_RcvBuf_ReadPos + retLen) - DEF_RCV_BUF_POOL_SIZE;
+            Int32 diff = (m_RcvBuf_ReadPos + retLen) - DEF_RCV_BUF_POOL_SIZE;
             if (diff > 0) {
                 Int32 length = retLen - diff;
                 memcpy(pBuf, m_RcvBuf_Pool + m_RcvBuf_ReadPos, (uint)length);
@@ -589,7 +589,7 @@ namespace draroLor
                 retLen = lenToRead;
             }
 
-            System.Int32 diff = (m_XmtBuf_ReadPos + retLen) - DEF_XMT_BUF_POOL_SIZE;
+            Int32 diff = (m_XmtBuf_ReadPos + retLen) - DEF_XMT_BUF_POOL_SIZE;
             if (diff > 0) {
                 Int32 length = retLen - diff;
                 memcpy(pBuf, m_XmtBuf_Pool + m_XmtBuf_ReadPos, (uint)length);
@@ -672,9 +672,7 @@ namespace draroLor
             // 0x0219 is WM_DEVICECHANGE. The low 16 bits of WParam carry the event code.
             if (m.Msg == 0x0219)
             {
-                ushort wp;
-				IntPtr p = m.WParam;
-                wp = (System.UInt16)(p.ToInt32());
+                ushort wp = (ushort)m.WParam.ToInt32();
                 // 0x8000 is DBT_DEVICEARRIVAL and 0x8004 is DBT_DEVICEREMOVECOMPLETE. Only these
                 // two trigger a device list refresh.
                 if (wp == 0x8004 || wp == 0x8000)
@@ -2061,7 +2059,7 @@ namespace draroLor
         {
             if (userData_radioButton.Checked == true) {
                 // Records where typing starts in user-data mode.
-                m_charBeginIdx_transmitData = (Int32)(transmitData_textBox.SelectionStart);
+                m_charBeginIdx_transmitData = transmitData_textBox.SelectionStart;
             }
         }
 
@@ -2228,16 +2226,15 @@ namespace draroLor
         void sendFeatureReport_textBox_TextChanged(Object sender, EventArgs e)
         {
             Int32 cCharCnt;
-            char[] cSplit = { (char)(0x20) };
+            char[] cSplit = { ' ' };
             String[] strSourceBuf = sendFeatureReport_textBox.Text.Split(cSplit);
 
             cCharCnt = 0;
-            byte stringToByte;
 
             foreach (String value in strSourceBuf) {
                 if (value.Length != 0) {
                     try {
-                        stringToByte = byte.Parse(value, System.Globalization.NumberStyles.HexNumber);
+                        byte.Parse(value, System.Globalization.NumberStyles.HexNumber);
                     }
                     catch (Exception)
                     {
@@ -2295,8 +2292,6 @@ namespace draroLor
         /// </summary>
         void sendFeatureReport_textBox_KeyPress(Object sender, KeyPressEventArgs e)
         {
-            char keypress_Char = e.KeyChar;
-
             if (Char.IsNumber(e.KeyChar)) { //得到输入字符是否为数字， 是则令e.Handled等于false 和下面其他e.Handled=false语句是一样的效果，让KeyPress事件正常触发。  
                 e.Handled = false;
             }
@@ -2323,8 +2318,6 @@ namespace draroLor
         /// </summary>
         void buadRate_comboBox_KeyPress(Object sender, KeyPressEventArgs e)
         {
-            char keypress_Char = e.KeyChar;
-
             if (Char.IsNumber(e.KeyChar)) {
                 e.Handled = false;
             }
@@ -2361,8 +2354,6 @@ namespace draroLor
                 }
         	}
 		    else {
-                char keypress_Char = e.KeyChar;
-
                 if (Char.IsNumber(e.KeyChar)) //得到输入字符是否为数字， 是则令e.Handled等于false 和下面其他e.Handled=false语句是一样的效果，让KeyPress事件正常触发。  
                 {
                     e.Handled = false;

@@ -345,8 +345,8 @@ namespace draroLor
                         // Example: 2000000 bytes in 4000 ms gives 4.00 s, 2000.00 KBytes, 500000
                         // Bytes/Sec and 500.00 KBytes/Sec.
                         double timeCost_milliSec = GetTickCount() - m_XmtFile_startTime;
-                        double fileSizeKByte = m_sendingFileSize;
-                        MessageBox.Show(String.Format("It tooks about {0:F2} seconds to transfer the complete file ({1:F2} KBytes).\r\n" + "Estimated throughput = {2:F0} Bytes/Sec ({3:F2} KBytes/Sec)", timeCost_milliSec / 1000, fileSizeKByte / 1000, (fileSizeKByte * 1000) / timeCost_milliSec, fileSizeKByte / timeCost_milliSec), "Auto Data Send File Complete"); 
+                        double fileSizeByte = m_sendingFileSize;
+                        MessageBox.Show(String.Format("It tooks about {0:F2} seconds to transfer the complete file ({1:F2} KBytes).\r\n" + "Estimated throughput = {2:F0} Bytes/Sec ({3:F2} KBytes/Sec)", timeCost_milliSec / 1000, fileSizeByte / 1000, (fileSizeByte * 1000) / timeCost_milliSec, fileSizeByte / timeCost_milliSec), "Auto Data Send File Complete"); 
                     }
                 }
             }
@@ -490,8 +490,7 @@ namespace draroLor
             diff = (m_RcvBuf_WritePos + len) - DEF_RCV_BUF_POOL_SIZE;
 			
             // Example: write pos 1572860 and len 10 give diff 6. Four bytes go to the tail, six go
-            // to the head, and the new write pos is 16 % 1572864... more exactly (1572860 + 10) %
-            // 1572864 = 6.
+            // to the head, and the new write pos is (1572860 + 10) % 1572864 = 6.
             if (diff > 0) {
                 Int32 length = len - diff;
                 memcpy(m_RcvBuf_Pool + m_RcvBuf_WritePos, pBuf, (uint)length);

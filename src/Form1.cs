@@ -4,13 +4,10 @@ using System.Threading;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Management;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Text;
-
-using Microsoft.VisualC;
 
 namespace draroLor
 {

@@ -734,9 +734,9 @@ namespace draroLor
         private Label label17;
         private TextBox WDATA_textBox;
         private TextBox WADDR_textBox;
-        private Button button1;
+        private Button writeRegMem_button;
         private GroupBox readRegMem_groupBox;
-        private Button button2;
+        private Button readRegMem_button;
         private TextBox RDATA_textBox;
         private TextBox RADDR_textBox;
         private Label label4;
@@ -864,14 +864,14 @@ namespace draroLor
             this.setGet_regMem_tabPage = new System.Windows.Forms.TabPage();
             this.readRegMem_groupBox = new System.Windows.Forms.GroupBox();
             this.readRegMem_status_label = new System.Windows.Forms.Label();
-            this.button2 = new System.Windows.Forms.Button();
+            this.readRegMem_button = new System.Windows.Forms.Button();
             this.RDATA_textBox = new System.Windows.Forms.TextBox();
             this.RADDR_textBox = new System.Windows.Forms.TextBox();
             this.label4 = new System.Windows.Forms.Label();
             this.label6 = new System.Windows.Forms.Label();
             this.writeRegMem_groupBox = new System.Windows.Forms.GroupBox();
             this.writeRegMem_status_label = new System.Windows.Forms.Label();
-            this.button1 = new System.Windows.Forms.Button();
+            this.writeRegMem_button = new System.Windows.Forms.Button();
             this.WDATA_textBox = new System.Windows.Forms.TextBox();
             this.WADDR_textBox = new System.Windows.Forms.TextBox();
             this.label17 = new System.Windows.Forms.Label();
@@ -1692,7 +1692,7 @@ namespace draroLor
             // readRegMem_groupBox
             // 
             this.readRegMem_groupBox.Controls.Add(this.readRegMem_status_label);
-            this.readRegMem_groupBox.Controls.Add(this.button2);
+            this.readRegMem_groupBox.Controls.Add(this.readRegMem_button);
             this.readRegMem_groupBox.Controls.Add(this.RDATA_textBox);
             this.readRegMem_groupBox.Controls.Add(this.RADDR_textBox);
             this.readRegMem_groupBox.Controls.Add(this.label4);
@@ -1715,15 +1715,15 @@ namespace draroLor
             this.readRegMem_status_label.TabIndex = 5;
             this.readRegMem_status_label.Text = ".....";
             // 
-            // button2
+            // readRegMem_button
             // 
-            this.button2.Location = new System.Drawing.Point(216, 31);
-            this.button2.Name = "button2";
-            this.button2.Size = new System.Drawing.Size(50, 23);
-            this.button2.TabIndex = 4;
-            this.button2.Text = "Read";
-            this.button2.UseVisualStyleBackColor = true;
-            this.button2.Click += new System.EventHandler(this.readRegMem_button_Click);
+            this.readRegMem_button.Location = new System.Drawing.Point(216, 31);
+            this.readRegMem_button.Name = "readRegMem_button";
+            this.readRegMem_button.Size = new System.Drawing.Size(50, 23);
+            this.readRegMem_button.TabIndex = 4;
+            this.readRegMem_button.Text = "Read";
+            this.readRegMem_button.UseVisualStyleBackColor = true;
+            this.readRegMem_button.Click += new System.EventHandler(this.readRegMem_button_Click);
             // 
             // RDATA_textBox
             // 
@@ -1765,7 +1765,7 @@ namespace draroLor
             // writeRegMem_groupBox
             // 
             this.writeRegMem_groupBox.Controls.Add(this.writeRegMem_status_label);
-            this.writeRegMem_groupBox.Controls.Add(this.button1);
+            this.writeRegMem_groupBox.Controls.Add(this.writeRegMem_button);
             this.writeRegMem_groupBox.Controls.Add(this.WDATA_textBox);
             this.writeRegMem_groupBox.Controls.Add(this.WADDR_textBox);
             this.writeRegMem_groupBox.Controls.Add(this.label17);
@@ -1787,15 +1787,15 @@ namespace draroLor
             this.writeRegMem_status_label.TabIndex = 5;
             this.writeRegMem_status_label.Text = ".....";
             // 
-            // button1
+            // writeRegMem_button
             // 
-            this.button1.Location = new System.Drawing.Point(216, 31);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(50, 23);
-            this.button1.TabIndex = 4;
-            this.button1.Text = "Write";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.writeRegMem_button_Click);
+            this.writeRegMem_button.Location = new System.Drawing.Point(216, 31);
+            this.writeRegMem_button.Name = "writeRegMem_button";
+            this.writeRegMem_button.Size = new System.Drawing.Size(50, 23);
+            this.writeRegMem_button.TabIndex = 4;
+            this.writeRegMem_button.Text = "Write";
+            this.writeRegMem_button.UseVisualStyleBackColor = true;
+            this.writeRegMem_button.Click += new System.EventHandler(this.writeRegMem_button_Click);
             // 
             // WDATA_textBox
             // 

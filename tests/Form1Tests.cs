@@ -345,19 +345,19 @@ namespace Form1Tests
                 ui.Get<TabControl>("main_tabControl").SelectedTab = ui.Get<TabPage>("setGet_regMem_tabPage");
                 ui.Get<TextBox>("WADDR_textBox").Text = "12ab";
                 ui.Get<TextBox>("WDATA_textBox").Text = "BEEF";
-                ui.Get<Button>("button1").PerformClick();
+                ui.Get<Button>("writeRegMem_button").PerformClick();
                 Assert.Equal("Success", ui.Get<Label>("writeRegMem_status_label").Text);
 
                 ui.Get<TextBox>("RADDR_textBox").Text = "12AB";
-                ui.Get<Button>("button2").PerformClick();
+                ui.Get<Button>("readRegMem_button").PerformClick();
                 Assert.Equal("BEEF", ui.Get<TextBox>("RDATA_textBox").Text);
                 Assert.Equal("Success", ui.Get<Label>("readRegMem_status_label").Text);
 
                 ui.Get<TextBox>("WADDR_textBox").Text = "12AG";
-                ui.Get<Button>("button1").PerformClick();
+                ui.Get<Button>("writeRegMem_button").PerformClick();
                 Assert.Equal("Failed", ui.Get<Label>("writeRegMem_status_label").Text);
                 ui.Get<TextBox>("RADDR_textBox").Text = "";
-                ui.Get<Button>("button2").PerformClick();
+                ui.Get<Button>("readRegMem_button").PerformClick();
                 Assert.Equal("Failed", ui.Get<Label>("readRegMem_status_label").Text);
                 Assert.Equal("BEEF", ui.Get<TextBox>("RDATA_textBox").Text);
             }
